@@ -566,6 +566,8 @@ namespace Ixlelin.UserPanel
 			objCondition.Equals("ECN_NO", _Entity.ECN_NO);
 			// UpdateCondition narrows the lookup to rows this logon may change; a row that exists
 			// but is outside that scope is reported as DataNotFd.
+			// Verify pointed the permission object at the lookup tables; point it back first.
+			_DataPermission.TABLE_NAME = "ECNHDTM";
 			_DataPermission.UpdateCondition(objCondition);
 			EntityObject objECNHDTMEntityObject = Trans.RetrieveEntity(objRetrieveEntity);
 			if (objECNHDTMEntityObject != null)

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Dot.StreamObject;
+using Ixlelin.Framework.Util;
+using Ixlelin.UserPanel;
+using Npgsql;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Ixlelin.Tests
+{
+	/// <summary>
+	/// Each test starts on the seed rows alone and writes its own.
+	/// </summary>
+	public class DbTest
+	{
+		public DbTest()
+		{
+			Exec("TRUNCATE ECNHDTM, ECNDTLM, ZUODTPTM, ZNCOMPTM, ZZLIVEBLOCK, ZZDOCSRIGHT, ZZDATAAUTH, ZZSETTING, ZZDEFAULT, ZZCAPTION, ZZUSQL, ZZHDKEY, ZZBTNS, ZZTAB, ZZCDF, ZZDEPEND");
+			Exec(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.sql")));
+		}
+
+		public static List<object[]> Rows(string sql, params object[] values)
+		{
+			List<object[]> rows = new List<object[]>();
+			using (NpgsqlConnection connection = new NpgsqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings[ZZGeneral.DbName()].ConnectionString))
+			{
+				connection.Open();
+				NpgsqlCommand command = new NpgsqlCommand(sql, connection);
+				for (int i = 0; i < values.Length; i++)
+				{
+					command.Parameters.AddWithValue("p" + i, values[i]);
+				}
+				using (NpgsqlDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						object[] row = new object[reader.FieldCount];
+						reader.GetValues(row);
+						rows.Add(row);
+					}
+				}
+			}
+			return rows;
+		}
+
+		public static void Exec(string sql, params object[] values)
+		{
+			Rows(sql, values);
+		}
+
+		public static void Ecn(string ECN_NO, string remarks = "", string code1 = "PLANT1", int right = 50)
+		{
+			Exec("INSERT INTO ECNHDTM (ECN_NO, ODTP_CODE, COMP_CODE, ECN_DATE, ECN_ODTP_RMKS, ZSECURITY_CODE1, ZSECURITY_RIGHT) VALUES (@p0, 'ECN', 'C01', '2026-12-01', @p1, @p2, @p3)", ECN_NO, remarks, code1, right);
+		}
+
+		/// <summary>
+		/// A logon GUEST, with a live block of its own, holding only the given rights.
+		/// </summary>
+		public static void Guest(params string[] rights)
+		{
+			Exec("INSERT INTO ZZLIVEBLOCK VALUES ('LIVE-GUEST', 'GUEST', 'EN')");
+			foreach (string right in rights)
+			{
+				Exec("INSERT INTO ZZDOCSRIGHT VALUES ('UID02805A', 'GUEST', @p0)", right);
+			}
+		}
+
+		/// <summary>
+		/// The exceptions as "Name Logistic", comma-separated.
+		/// </summary>
+		public static string Codes(UID02805AE entity)
+		{
+			return string.Join(",", entity.Exceptions.ConvertAll(e => e.Name + " " + e.Logistic));
+		}
+
+		/// <summary>
+		/// The business logic joined as the page joins it, on a transaction of its own.
+		/// </summary>
+		public static UID02805AM Model(string logon = "DEMO")
+		{
+			UID02805AM model = new UID02805AM();
+			model.Trans = new StreamContext(ZZGeneral.DbName());
+			model.ZZLiveBlock = "LIVE-" + logon;
+			model.ZZLOGON_ID = logon;
+			model.Initialize();
+			return model;
+		}
+	}
+}
