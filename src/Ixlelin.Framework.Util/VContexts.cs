@@ -8,23 +8,23 @@ namespace Ixlelin.Framework.Util
 	/// </summary>
 	public class VContexts
 	{
-		private Dictionary<string, string> _Values = new Dictionary<string, string>();
+		internal Dictionary<string, string> Items = new Dictionary<string, string>();
 
 		public string this[string name]
 		{
 			get{return getValue(name);}
-			set{_Values[name] = value;}
+			set{Items[name] = value;}
 		}
 
 		public int Count
 		{
-			get{return _Values.Count;}
+			get{return Items.Count;}
 		}
 
 		public string getValue(string name)
 		{
 			string value;
-			return _Values.TryGetValue(name, out value) ? value : "";
+			return Items.TryGetValue(name, out value) ? value : "";
 		}
 
 		public int getInteger(string name)
@@ -35,6 +35,27 @@ namespace Ixlelin.Framework.Util
 		public bool getBoolean(string name)
 		{
 			return getValue(name) == "YES";
+		}
+
+		/// <summary>
+		/// The row as Base64 "name=value" pairs joined by '|', the form Spliter reads.
+		/// </summary>
+		internal string Pack()
+		{
+			List<string> pairs = new List<string>();
+			foreach (KeyValuePair<string, string> item in Items)
+			{
+				pairs.Add(ZZGeneral.Base64Encoder(item.Key + "=" + item.Value));
+			}
+			return string.Join("|", pairs);
+		}
+
+		internal static VContexts Unpack(string text)
+		{
+			Spliter spliter = new Spliter(text);
+			spliter.DecodeBase64 = true;
+			spliter.Split();
+			return spliter.Values;
 		}
 
 		/// <summary>

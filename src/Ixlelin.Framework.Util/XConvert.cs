@@ -48,7 +48,7 @@ namespace Ixlelin.Framework.Util
 	public class Spliter
 	{
 		private string _Text;
-		private VContexts _Values = new VContexts();
+		internal VContexts Values = new VContexts();
 		public char Separator = '|';
 		public char Separatorb = '=';
 		public bool DecodeBase64 = false;
@@ -66,14 +66,14 @@ namespace Ixlelin.Framework.Util
 				int at = pair.IndexOf(Separatorb);
 				if (at > 0)
 				{
-					_Values[pair.Substring(0, at)] = pair.Substring(at + 1);
+					Values[pair.Substring(0, at)] = pair.Substring(at + 1);
 				}
 			}
 		}
 
 		public string this[string name]
 		{
-			get{return _Values[name];}
+			get{return Values[name];}
 		}
 	}
 }
