@@ -4,7 +4,6 @@ using System.IO;
 using Dot.StreamObject;
 using Ixlelin.Framework.Util;
 using Ixlelin.UserPanel;
-using Npgsql;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,26 +23,7 @@ namespace Ixlelin.Tests
 
 		public static List<object[]> Rows(string sql, params object[] values)
 		{
-			List<object[]> rows = new List<object[]>();
-			using (NpgsqlConnection connection = new NpgsqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings[ZZGeneral.DbName()].ConnectionString))
-			{
-				connection.Open();
-				NpgsqlCommand command = new NpgsqlCommand(sql, connection);
-				for (int i = 0; i < values.Length; i++)
-				{
-					command.Parameters.AddWithValue("p" + i, values[i]);
-				}
-				using (NpgsqlDataReader reader = command.ExecuteReader())
-				{
-					while (reader.Read())
-					{
-						object[] row = new object[reader.FieldCount];
-						reader.GetValues(row);
-						rows.Add(row);
-					}
-				}
-			}
-			return rows;
+			return new StreamContext(ZZGeneral.DbName()).Query(sql, values);
 		}
 
 		public static void Exec(string sql, params object[] values)
