@@ -6,12 +6,12 @@
 set -e
 cd "$(dirname "$0")"
 run() { if [ "$(id -u)" = 0 ]; then "$@"; else sudo "$@"; fi; }
-admin() { run runuser -u postgres -- psql -v ON_ERROR_STOP=1 -qtA "$@"; }
+admin() { run runuser -u postgres -- psql -v ON_ERROR_STOP=1 -qtA -v db="$1"; }
 read -r version cluster port status rest <<< "$(pg_lsclusters -h | head -n 1)"
 [ "$status" = online ] || run pg_ctlcluster "$version" "$cluster" start
-admin -c "DO \$\$BEGIN IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'ixlelin') THEN CREATE ROLE ixlelin LOGIN PASSWORD 'ixlelin'; END IF; END\$\$"
-[ "$2" != fresh ] || admin -c "DROP DATABASE IF EXISTS $1"
-if [ -z "$(admin -c "SELECT 1 FROM pg_database WHERE datname = '$1'")" ]; then
-	admin -c "CREATE DATABASE $1 OWNER ixlelin"
+admin "$1" <<< "DO \$\$BEGIN IF NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'ixlelin') THEN CREATE ROLE ixlelin LOGIN PASSWORD 'ixlelin'; END IF; END\$\$;"
+[ "$2" != fresh ] || admin "$1" <<< "DROP DATABASE IF EXISTS :\"db\";"
+if [ -z "$(admin "$1" <<< "SELECT 1 FROM pg_database WHERE datname = :'db';")" ]; then
+	admin "$1" <<< "CREATE DATABASE :\"db\" OWNER ixlelin;"
 	PGPASSWORD=ixlelin psql -h 127.0.0.1 -p "$port" -U ixlelin -d "$1" -v ON_ERROR_STOP=1 -q -f schema.sql -f seed.sql
 fi

@@ -33,7 +33,7 @@ namespace Ixlelin.Tests
 
 		public static void Ecn(string ECN_NO, string remarks = "", string code1 = "PLANT1", int right = 50)
 		{
-			Exec("INSERT INTO ECNHDTM (ECN_NO, ODTP_CODE, COMP_CODE, ECN_DATE, ECN_ODTP_RMKS, ZSECURITY_CODE1, ZSECURITY_RIGHT) VALUES (@p0, 'ECN', 'C01', '2026-12-01', @p1, @p2, @p3)", ECN_NO, remarks, code1, right);
+			Exec("INSERT INTO ECNHDTM (ECN_NO, ODTP_CODE, COMP_CODE, ECN_DATE, ECN_ODTP_RMKS, ZSECURITY_CODE1, ZSECURITY_RIGHT) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)", ECN_NO, "ECN", "C01", new DateTime(2026, 12, 1), remarks, code1, right);
 		}
 
 		/// <summary>
@@ -41,10 +41,10 @@ namespace Ixlelin.Tests
 		/// </summary>
 		public static void Guest(params string[] rights)
 		{
-			Exec("INSERT INTO ZZLIVEBLOCK VALUES ('LIVE-GUEST', 'GUEST', 'EN')");
+			Exec("INSERT INTO ZZLIVEBLOCK VALUES (@p0, @p1, @p2)", "LIVE-GUEST", "GUEST", "EN");
 			foreach (string right in rights)
 			{
-				Exec("INSERT INTO ZZDOCSRIGHT VALUES ('UID02805A', 'GUEST', @p0)", right);
+				Exec("INSERT INTO ZZDOCSRIGHT VALUES (@p0, @p1, @p2)", "UID02805A", "GUEST", right);
 			}
 		}
 

@@ -31,7 +31,7 @@ namespace Ixlelin.Tests
 		[InlineData("NO", "PREV", "T002", "", "T003")]
 		public void EachModeFindsItsRecordAmongTheVisibleOnes(string ascending, string mode, string ECN_NO, string P_DATA, string found)
 		{
-			Exec("INSERT INTO ZZSETTING VALUES ('ZZOrderByAsc', '', @p0), ('ZZOrderByAsc', 'DEMO', @p1)", ascending == "YES" ? "NO" : "YES", ascending);
+			Exec("INSERT INTO ZZSETTING VALUES (@p0, @p1, @p2), (@p0, @p3, @p4)", "ZZOrderByAsc", "", ascending == "YES" ? "NO" : "YES", "DEMO", ascending);
 			Ecn("T000", "", "PLANT2");
 			Ecn("T001");
 			Ecn("T002");
@@ -104,7 +104,7 @@ namespace Ixlelin.Tests
 			Assert.Equal("Draft", first.ODTP_STATUS);
 			Assert.Equal("DEMO", first.UZADD_USER);
 			Assert.Equal("PLANT1", first.USECURITY_CODE1);
-			Assert.Equal(new object[] { "Draft", "new", "DEMO", "PLANT1", 50 }, Rows("SELECT ODTP_STATUS, ECN_ODTP_RMKS, ZADD_USER, ZSECURITY_CODE1, ZSECURITY_RIGHT FROM ECNHDTM WHERE ECN_NO = 'ECN000000001'")[0]);
+			Assert.Equal(new object[] { "Draft", "new", "DEMO", "PLANT1", 50 }, Rows("SELECT ODTP_STATUS, ECN_ODTP_RMKS, ZADD_USER, ZSECURITY_CODE1, ZSECURITY_RIGHT FROM ECNHDTM WHERE ECN_NO = @p0", "ECN000000001")[0]);
 		}
 
 		[Theory]
@@ -163,7 +163,7 @@ namespace Ixlelin.Tests
 		{
 			Ecn("T001");
 			Ecn("T002");
-			Exec("INSERT INTO ECNDTLM (ECN_NO, LINE_NO) VALUES ('T001', 1), ('T001', 2), ('T002', 1)");
+			Exec("INSERT INTO ECNDTLM (ECN_NO, LINE_NO) VALUES (@p0, 1), (@p0, 2), (@p1, 1)", "T001", "T002");
 			Assert.Equal("", Codes(Model().Delete(new UID02805AE { ECN_NO = "T001" })));
 			Assert.Equal("T002", Rows("SELECT ECN_NO FROM ECNHDTM")[0][0]);
 			Assert.Equal("T002", Rows("SELECT ECN_NO FROM ECNDTLM")[0][0]);
@@ -189,9 +189,9 @@ namespace Ixlelin.Tests
 		[Fact]
 		public void DefaultTakesTheScreensDefaultsAndKeepsTheRest()
 		{
-			Exec("UPDATE ZZDEFAULT SET DEFAULT_VALUE = '2026/12/24' WHERE COLUMN_NAME = 'ECN_DATE'");
-			Exec("UPDATE ZZDEFAULT SET DEFAULT_VALUE = '3' WHERE COLUMN_NAME = 'ODTP_XREV'");
-			Exec("DELETE FROM ZZDEFAULT WHERE COLUMN_NAME = 'ECN_ODTP_RMKS'");
+			Exec("UPDATE ZZDEFAULT SET DEFAULT_VALUE = @p0 WHERE COLUMN_NAME = @p1", "2026/12/24", "ECN_DATE");
+			Exec("UPDATE ZZDEFAULT SET DEFAULT_VALUE = @p0 WHERE COLUMN_NAME = @p1", "3", "ODTP_XREV");
+			Exec("DELETE FROM ZZDEFAULT WHERE COLUMN_NAME = @p0", "ECN_ODTP_RMKS");
 			UID02805AE shown = new UID02805AE { ECN_NO = "T001", ODTP_CODE = "PO", ECN_ODTP_RMKS = "kept" };
 			UID02805AE entity = Model().Default(new List<UID02805AE> { shown })[0];
 			Assert.Equal(new object[] { "", 3, "ECN", "C01", new DateTime(2026, 12, 24), "kept" }, new object[] { entity.ECN_NO, entity.ODTP_XREV, entity.ODTP_CODE, entity.COMP_CODE, entity.ECN_DATE, entity.ECN_ODTP_RMKS });

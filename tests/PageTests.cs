@@ -130,7 +130,7 @@ namespace Ixlelin.Tests
 		[InlineData("NO", "ECNHDTM.ECN_ODTP_RMKS", "pump")]
 		public void LookupShowsTheFirstMatchAndFiltersTheList(string any, string option, string data)
 		{
-			Exec("INSERT INTO ZZSETTING VALUES ('ZZLOOKUP_ANY_COLUMN', '', @p0)", any);
+			Exec("INSERT INTO ZZSETTING VALUES (@p0, @p1, @p2)", "ZZLOOKUP_ANY_COLUMN", "", any);
 			Ecn("T001", "valve");
 			Ecn("T002", "pump");
 			Ecn("T003", "pump");
@@ -179,7 +179,7 @@ namespace Ixlelin.Tests
 			Assert.Equal("ECN000000001", Shown(html));
 			Assert.Equal("Draft", Value(html, "Txt_ECNHDTM_ODTP_STATUS"));
 			Assert.Equal("VIEW", Value(html, "ZZVIEW_STATUS_CODE"));
-			Assert.Equal("typed", Rows("SELECT ECN_ODTP_RMKS FROM ECNHDTM WHERE ECN_NO = 'ECN000000001'")[0][0]);
+			Assert.Equal("typed", Rows("SELECT ECN_ODTP_RMKS FROM ECNHDTM WHERE ECN_NO = @p0", "ECN000000001")[0][0]);
 		}
 
 		[Fact]
@@ -197,10 +197,10 @@ namespace Ixlelin.Tests
 		public void DeleteRemovesTheRecordAndItsLinesAndShowsTheNext()
 		{
 			Ecns(3);
-			Exec("INSERT INTO ECNDTLM (ECN_NO, LINE_NO) VALUES ('T002', 1)");
+			Exec("INSERT INTO ECNDTLM (ECN_NO, LINE_NO) VALUES (@p0, 1)", "T002");
 			string html = Click(Page("ZZLiveBlock=LIVE-DEMO&lnk_ECNHDTM_ECN_NO=T002"), "DELETE", "VIEW");
 			Assert.Equal("T003", Shown(html));
-			Assert.Empty(Rows("SELECT ECN_NO FROM ECNHDTM WHERE ECN_NO = 'T002' UNION ALL SELECT ECN_NO FROM ECNDTLM"));
+			Assert.Empty(Rows("SELECT ECN_NO FROM ECNHDTM WHERE ECN_NO = @p0 UNION ALL SELECT ECN_NO FROM ECNDTLM", "T002"));
 		}
 
 		[Fact]
@@ -229,7 +229,7 @@ namespace Ixlelin.Tests
 		[Fact]
 		public void CustomFieldsAppearAsTheirKinds()
 		{
-			Exec("INSERT INTO ZZCDF (UID_CODE, CDF_CODE, CDF_TP_CODE, ORDINAL) VALUES ('UID02805A', 'D1', 'D', 1), ('UID02805A', 'L1', 'L', 2), ('UID02805A', 'N1', 'N', 3), ('UID02805A', 'T1', 'X', 4)");
+			Exec("INSERT INTO ZZCDF (UID_CODE, CDF_CODE, CDF_TP_CODE, ORDINAL) VALUES (@p0, @p1, @p2, 1), (@p0, @p3, @p4, 2), (@p0, @p5, @p6, 3), (@p0, @p7, @p8, 4)", "UID02805A", "D1", "D", "L1", "L", "N1", "N", "T1", "X");
 			string html = Page("ZZLiveBlock=LIVE-DEMO");
 			Assert.Contains("<input type=\"text\" name=\"Txt_CDF_D1\" value=\"\" title=", html);
 			Assert.Contains("<input type=\"checkbox\" name=\"Txt_CDF_L1\"", html);
