@@ -209,9 +209,7 @@ namespace Ixlelin.UserPanel
 
 			QueryRows objQueryRows = new QueryRows(Trans);
 			objQueryRows.CommandText = objZZQLite.SQLStatement;
-			// The reader itself is capped at 10 rows regardless of the Top passed in, so at most
-			// 10 rows reach the Wxf result here.
-			objQueryRows.Top = 10;
+			objQueryRows.Top = objZZSQLStatement.Restrict;
 			objQueryRows.Open();
 
 			Wxf objWxf = new Wxf();

@@ -80,8 +80,7 @@ namespace Ixlelin.UserPanel {
 					_XEventArgs.Data["LOOKUP_DATA"] = _UID02805AV.ZZLookup;
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "ECN_NO";
 					_UID02805AV.ZZPanels["UID02805A", "lookup"] = _UID02805AV.ZZLookup;		
-					// Here the column slot receives the lookup text, not a column name.
-					_UID02805AV.ZZPanels["UID02805A", "column"] = _UID02805AV.ZZLookup;
+					_UID02805AV.ZZPanels["UID02805A", "column"] = _UID02805AV.ZZWebOption;
 				}
 			}
 			else if(cDefined_Code == "PICKUP")
@@ -261,8 +260,6 @@ namespace Ixlelin.UserPanel {
 			}
 			catch(LogisticException	oLogisticException)
 			{
-				// Only business (LogisticException) failures are shown to the user. Other
-				// exceptions are only traced, and the view gets no entry for them.
 				_UID02805AV.Exceptions.Add(oLogisticException);
 				ZZTrace.Error(ZFILE_NAME, oLogisticException);
 				try
@@ -278,6 +275,7 @@ namespace Ixlelin.UserPanel {
 			}
 			catch(Exception	oException)
 			{
+				_UID02805AV.Exceptions.Add(new LogisticException("UID02805A", oException.Message, ""));
 				ZZTrace.Error(ZFILE_NAME, oException);
 				try
 				{
@@ -290,8 +288,11 @@ namespace Ixlelin.UserPanel {
 			finally 
 			{
 				// Runs on every path. If the StreamContext constructor itself throws, base.Trans
-				// may not have been assigned for this request.
-				base.Trans.Close();
+				// was not assigned for this request.
+				if(base.Trans != null)
+				{
+					base.Trans.Close();
+				}
 				ZZTrace.Debug(ZFILE_NAME, "Finally");
 			}
 		}

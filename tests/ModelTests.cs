@@ -211,17 +211,17 @@ namespace Ixlelin.Tests
 		}
 
 		[Fact]
-		public void SearchListsAtMostTenMatchingRowsWithTheirKeys()
+		public void SearchListsTopMatchingRowsAndOneMoreWithTheirKeys()
 		{
 			for (int i = 1; i <= 12; i++)
 			{
 				Ecn("T0" + i.ToString("00"), i == 6 ? "valve" : "pump");
 			}
-			XEventArgs args = new XEventArgs { Top = 20 };
+			XEventArgs args = new XEventArgs { Top = 10 };
 			args.Data["T1"] = "ECNHDTM.ECN_ODTP_RMKS";
 			args.Data["V1"] = "PUMP";
 			Wxf wxf = Model().Search(args, new UID02805AE()).Wxf;
-			Assert.Equal(10, wxf.Rows.Count);
+			Assert.Equal(11, wxf.Rows.Count);
 			Assert.DoesNotContain(wxf.Rows, row => row["ECNHDTM.ECN_NO"] == "T006");
 			Assert.Equal(ZZGeneral.Base64Encoder("ECN_NO=T001"), wxf.Rows[0]["PK_DATA"]);
 			Spliter spliter = new Spliter(wxf.Rows[0]["PK_DATA"]);

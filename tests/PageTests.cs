@@ -163,6 +163,9 @@ namespace Ixlelin.Tests
 			Assert.Equal("pump", Value(html, "Txt_Quick_Text"));
 			Assert.Equal("ZZLOOKUP_ANY_COLUMN", Value(html, "Txt_Quick_Field"));
 			Assert.Contains("<span id=\"Txt_ECNHDTM_USTAGE_CODE\">STAGE2</span>", html);
+			html = Click(html, "RETRIEVE;LOOKUP", "VIEW", "", "", "Txt_Quick_Field", "", "Txt_Quick_Text", "T002");
+			Assert.Equal("T002", Shown(html));
+			Assert.Equal("", VContexts.Unpack(Value(html, "ZZPanels"))["UID02805A.column"]);
 		}
 
 		[Fact]
@@ -191,6 +194,10 @@ namespace Ixlelin.Tests
 			html = Click(html, "SAVE", "VIEW", "", "", "Txt_ECNHDTM_ECN_ODTP_RMKS", "changed");
 			Assert.Equal("changed", Rows("SELECT ECN_ODTP_RMKS FROM ECNHDTM")[0][0]);
 			Assert.Contains("<span id=\"Txt_ECNHDTM_UZCHG_USER\">DEMO</span>", html);
+			html = Click(Click(html, "RETRIEVE;", "UPDATE"), "SAVE", "VIEW", "", "", "Txt_ECNHDTM_ECN_ODTP_RMKS", new string('x', 61));
+			Assert.Contains("UID02805A: 22001: value too long", html);
+			Assert.Equal("UPDATE", Value(html, "ZZVIEW_STATUS_CODE"));
+			Assert.Equal("changed", Rows("SELECT ECN_ODTP_RMKS FROM ECNHDTM")[0][0]);
 		}
 
 		[Fact]
