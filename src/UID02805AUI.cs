@@ -109,9 +109,9 @@ namespace Ixlelin.UserPanel {
 			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
 			UID02805AE	oUID02805AE = _UID02805AM.Retrieves(_XEventArgs, oUID02805AE1);
 			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oUID02805AE.DATA_STATUS_CODE);
-			foreach(LogisticException xxx in oUID02805AE.Exceptions)
+			foreach(LogisticException oLogisticException in oUID02805AE.Exceptions)
 			{
-				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + xxx.Name + " - " + xxx.Logistic + " - " + xxx.Refx);
+				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + oLogisticException.Name + " - " + oLogisticException.Logistic + " - " + oLogisticException.Refx);
 			}
 			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oUID02805AE.Exceptions.Count);
 			ZZTrace.Debug(ZFILE_NAME, oUID02805AE.ECN_NO);
@@ -163,9 +163,9 @@ namespace Ixlelin.UserPanel {
 			UID02805AE	oUID02805AE = _UID02805AM.Update(_UID02805AV.Entity);
 			
 			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oUID02805AE.DATA_STATUS_CODE);
-			foreach(LogisticException xxx in oUID02805AE.Exceptions)
+			foreach(LogisticException oLogisticException in oUID02805AE.Exceptions)
 			{
-				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + xxx.Name + " - " + xxx.Logistic + " - " + xxx.Refx);
+				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + oLogisticException.Name + " - " + oLogisticException.Logistic + " - " + oLogisticException.Refx);
 			}
 			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oUID02805AE.Exceptions.Count);
 			
@@ -186,9 +186,9 @@ namespace Ixlelin.UserPanel {
 			UID02805AE	oUID02805AE = _UID02805AM.AddNew(_UID02805AV.Entity);
 			
 			ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oUID02805AE.DATA_STATUS_CODE);
-			foreach(LogisticException xxx in oUID02805AE.Exceptions)
+			foreach(LogisticException oLogisticException in oUID02805AE.Exceptions)
 			{
-				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + xxx.Name + " - " + xxx.Logistic + " - " + xxx.Refx);
+				ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + oLogisticException.Name + " - " + oLogisticException.Logistic + " - " + oLogisticException.Refx);
 			}
 			ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oUID02805AE.Exceptions.Count);
 			
