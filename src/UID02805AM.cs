@@ -215,10 +215,8 @@ namespace Ixlelin.UserPanel
 			Wxf objWxf = new Wxf();
 			objWxf.XDeclareStart();
 
-			AttributeMapping objAttributeMapping;
-			foreach (AttributeMapping at in objZZQLite.AttributeMappings)
+			foreach (AttributeMapping objAttributeMapping in objZZQLite.AttributeMappings)
 			{
-				objAttributeMapping = at;
 				objWxf.XDeclare(objAttributeMapping);
 			}
 			objWxf.XDeclareFinal();
@@ -235,9 +233,8 @@ namespace Ixlelin.UserPanel
 				vPK_DATA = "";
 				objWxf.AddNew();
 				i = 0;
-				foreach (AttributeMapping at in objZZQLite.AttributeMappings)
+				foreach (AttributeMapping objAttributeMapping in objZZQLite.AttributeMappings)
 				{
-					objAttributeMapping = at;
 					// Columns are read by position, so the order of AttributeMappings must match
 					// the select-list order of the generated statement.
 					objectColumn = objQueryRows[i];
@@ -268,8 +265,6 @@ namespace Ixlelin.UserPanel
 				_Entity.Exceptions.Add(new LogisticException("UID02805A", "NotAccessRight", ""));
 				return _Entity;
 			}
-
-			List<UID02805AE> outputContainer = new List<UID02805AE>();
 
 			CriteriaRetrieve objRetrieveEntity = new CriteriaRetrieve(typeof(ECNHDTMEntity));
 			objRetrieveEntity.Top = objEventArgs.Top;
@@ -649,11 +644,9 @@ namespace Ixlelin.UserPanel
 					objCondition = objRetrieveEntity2.NewCondition();
 					objCondition.Equals("ECN_NO", _Entity.ECN_NO);
 					List<EntityObject> objEntityObjectContainer = Trans.RetrieveEntitys(objRetrieveEntity2);
-					ECNDTLMEntity objECNDTLMEntity;
 					for (Int32 i = 0 ; i < objEntityObjectContainer.Count ; i++)
 					{
-						objECNDTLMEntity = (ECNDTLMEntity)objEntityObjectContainer[i];
-						Trans.DeleteEntity(objECNDTLMEntity);
+						Trans.DeleteEntity(objEntityObjectContainer[i]);
 					}
 				}
 				else
