@@ -301,7 +301,6 @@ namespace Ixlelin.UserPanel {
 		{
 			_UID02805AV.OnInit(objHttpContext);
 			base.DbName			= _UID02805AV.DbName;
-			base.DbName			= _UID02805AV.DbName;
 			base.ZZEventArgs	= _UID02805AV.ZZEventArgs;
 			base.ZZVIEW_STATUS_CODE	= _UID02805AV.ZZVIEW_STATUS_CODE;
 			

@@ -525,9 +525,8 @@ namespace Ixlelin.UserPanel
       objECNHDTM_XUID_CODE.NEW_LINE = true;
       objECNHDTM_XUID_CODE.Name = "Txt_ECNHDTM_XUID_CODE";
       objECNHDTM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
-      objECNHDTM_XUID_CODE.Text = ("UID02805A");
+      objECNHDTM_XUID_CODE.Text = "UID02805A";
       oXForm.AuthObject(objECNHDTM_XUID_CODE);
-      string Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
       // Field dependencies must be processed and attached before the form is added to the window.
       objXDepend.Process();
       oXForm.AddXDepend(objXDepend.Depends);
